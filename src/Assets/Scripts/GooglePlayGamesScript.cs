@@ -1,0 +1,13 @@
+using UnityEngine;
+
+using UnityEngine.SocialPlatforms;
+
+public static class GooglePlayGamesScript {
+    public static void StartGPGS() {
+    }
+
+    static void SignIn() {
+        Social.localUser.Authenticate((bool success) => {
+        });
+    }
+}
