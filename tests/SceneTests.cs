@@ -104,11 +104,11 @@ public class SceneTests
     public void EscapeWaitsForTheSelectionPanelAndForRating()
     {
         After("InventoryScene");
-        GameObjectNamed("SelectionPanel").SetActive(true);
+        Engine.Objects.Find("SelectionPanel").SetActive(true);
         Engine.Press(KeyCode.Escape);
         Engine.Run(12);
         Assert.Equal("InventoryScene", Active);
-        GameObjectNamed("SelectionPanel").SetActive(false);
+        Engine.Objects.Find("SelectionPanel").SetActive(false);
         Engine.Press(KeyCode.Escape);
         Engine.Run(12);
         Assert.Equal("GameScene", Active);
@@ -122,6 +122,4 @@ public class SceneTests
         Engine.Run(12);
         Assert.Equal("GameScene", Active);
     }
-
-    static GameObject GameObjectNamed(string name) => System.Linq.Enumerable.First(Engine.Objects, o => o.name == name);
 }

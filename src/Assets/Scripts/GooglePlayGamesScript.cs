@@ -4,6 +4,7 @@ using UnityEngine.SocialPlatforms;
 
 public static class GooglePlayGamesScript {
     public static void StartGPGS() {
+        SignIn();
     }
 
     static void SignIn() {

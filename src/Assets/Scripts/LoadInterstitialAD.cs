@@ -87,7 +87,7 @@ public class LoadInterstitialAD : MonoBehaviour {
 	
 	private void getDataWithSpecificInfo(string file){
 		string[] lines = file.Split ('\n');
-		int actualLine = 3;
+		int actualLine = 4;
 		int num_lines = lines.Length;
 		bool endSearching = (actualLine >= num_lines) ? true : false;
 		
