@@ -56,6 +56,16 @@ namespace GoogleMobileAds.Api
 
         protected void Opened() => OnAdOpening?.Invoke(this, EventArgs.Empty);
         protected void Closed() => OnAdClosed?.Invoke(this, EventArgs.Empty);
+
+        /// Shows a loaded ad; the user sees it through, and on the next frame the rest happens.
+        protected void Show(string what, Action then)
+        {
+            if (!loaded) return;
+            loaded = false;
+            Console.WriteLine("[AdMob] " + what + " shown");
+            Opened();
+            Engine.Later(then);
+        }
     }
 
     public class BannerView : Ad
@@ -99,18 +109,11 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
-        public void Show()
+        public void Show() => Show("interstitial", () =>
         {
-            if (!loaded) return;
-            loaded = false;
-            Console.WriteLine("[AdMob] interstitial shown");
-            Opened();
-            Engine.Later(() =>
-            {
-                Console.WriteLine("[AdMob] interstitial closed");
-                Closed();
-            });
-        }
+            Console.WriteLine("[AdMob] interstitial closed");
+            Closed();
+        });
     }
 
     public class RewardBasedVideoAd : Ad
@@ -126,19 +129,12 @@ namespace GoogleMobileAds.Api
         public bool IsLoaded() => loaded;
 
         /// Opening, started, rewarded, closed: the user watches the whole video.
-        public void Show()
+        public void Show() => Show("rewarded video", () =>
         {
-            if (!loaded) return;
-            loaded = false;
-            Console.WriteLine("[AdMob] rewarded video shown");
-            Opened();
-            Engine.Later(() =>
-            {
-                OnAdStarted?.Invoke(this, EventArgs.Empty);
-                Console.WriteLine("[AdMob] reward given");
-                OnAdRewarded?.Invoke(this, new Reward { Type = "card", Amount = 1 });
-                Closed();
-            });
-        }
+            OnAdStarted?.Invoke(this, EventArgs.Empty);
+            Console.WriteLine("[AdMob] reward given");
+            OnAdRewarded?.Invoke(this, new Reward { Type = "card", Amount = 1 });
+            Closed();
+        });
     }
 }
