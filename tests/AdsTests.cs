@@ -1,3 +1,4 @@
+using System.Linq;
 using AudienceNetwork;
 using Facebook.Unity;
 using GoogleMobileAds.Api;
@@ -123,7 +124,7 @@ public class AdsTests
     }
 
     [Fact]
-    public void PurchasesArePricedFromTheCatalogAndOnlyAPaidOneAddsCoins()
+    public void PurchasesArePricedFromTheCatalogAndOnlyAPaidOneGivesCoinsOrACard()
     {
         Play.Reset();
         Engine.Load("Preload");
@@ -152,6 +153,11 @@ public class AdsTests
         Engine.Frame();
         Assert.Contains("[Store] 300_coins: paid", Play.Printed());
         Assert.Equal(300, PlayerPrefsData.GetCoins());
+        int found = Enumerable.Range(0, 17).Sum(ItemsController.GetCards);
+        iap.PurchaseBlue();
+        iap.PurchaseBlack();
+        Engine.Frame();
+        Assert.Equal(found + 2, Enumerable.Range(0, 17).Sum(ItemsController.GetCards));
     }
 
     [Fact]

@@ -21,6 +21,8 @@ public class Iap : IapBase {
             CoinsController.AddCoin(3300);
         } else if (code.Equals(coins9900)) {
             CoinsController.AddCoin(9900);
+        } else if (code.Equals(blueBox) || code.Equals(blackBox) || code.Equals(purpleBox)) {
+            ItemsController.AddCards(Random.Range(0, 17), 1);
         }
 
     }
