@@ -18,7 +18,7 @@ namespace AudienceNetwork
     public class AdView : IDisposable
     {
         bool disposed;
-        public Action<string> adViewDidFailWithError;
+        public Action<string> AdViewDidFailWithError;
         public Action AdViewDidClick, AdViewDidLoad;
 
         /// The banner on the screen.
@@ -31,7 +31,7 @@ namespace AudienceNetwork
         public void LoadAd() => Engine.Later(() =>
         {
             if (disposed) return;
-            if (AudienceNetworkAds.NoFill) adViewDidFailWithError?.Invoke("No fill");
+            if (AudienceNetworkAds.NoFill) AdViewDidFailWithError?.Invoke("No fill");
             else AdViewDidLoad?.Invoke();
         });
 
@@ -58,7 +58,7 @@ namespace AudienceNetwork
     {
         bool loaded;
         public Action<string> InterstitialAdDidFailWithError;
-        public Action interstitialAdDidClose, InterstitialAdDidLoad;
+        public Action InterstitialAdDidClose, InterstitialAdDidLoad;
 
         public InterstitialAd(string placementId) { }
 
@@ -83,7 +83,7 @@ namespace AudienceNetwork
             Engine.Later(() =>
             {
                 Console.WriteLine("[Audience Network] interstitial closed");
-                interstitialAdDidClose?.Invoke();
+                InterstitialAdDidClose?.Invoke();
             });
             return true;
         }

@@ -88,7 +88,7 @@ public class AdsManager : MonoBehaviour
         }
         bannerViewFacebook = new AudienceNetwork.AdView(bannerFBId, AudienceNetwork.AdSize.BANNER_HEIGHT_50);
         bannerViewFacebook.Register(this.gameObject);
-        bannerViewFacebook.adViewDidFailWithError = delegate (string error) {
+        bannerViewFacebook.AdViewDidFailWithError = delegate (string error) {
             banner_showing = false;
             Debug.Log("Error cargando banner de FB");
             RequestBanner(false);
@@ -129,7 +129,7 @@ public class AdsManager : MonoBehaviour
             showingAdmob = true;
             RequestInterstitial();
         };
-        interstitialFacebook.interstitialAdDidClose = delegate () {
+        interstitialFacebook.InterstitialAdDidClose = delegate () {
             AdController.InterstitialShown = true;
             if (AdController.AdmobFirstInsterstitial)
                 RequestInterstitial();
