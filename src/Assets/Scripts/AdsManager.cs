@@ -172,8 +172,7 @@ public class AdsManager : MonoBehaviour
             return;
         }
         banner_showing = true;
-        string adUnitId = bannerId;
-        this.bannerView = new BannerView(adUnitId, AdSize.SmartBanner, up ? AdPosition.Top : AdPosition.Bottom);
+        this.bannerView = new BannerView(bannerId, AdSize.SmartBanner, up ? AdPosition.Top : AdPosition.Bottom);
 
         // Called when an ad request has successfully loaded.
         this.bannerView.OnAdLoaded += this.HandleAdLoaded;
@@ -194,9 +193,8 @@ public class AdsManager : MonoBehaviour
     {
         Debug.Log("CARGANDO ADMOB");
         showingAdmob = true;
-        string adUnitId = interstitialId; 
         // Initialize an InterstitialAd.
-        this.interstitial = new InterstitialAd(adUnitId);
+        this.interstitial = new InterstitialAd(interstitialId);
 
         // Called when an ad request has successfully loaded.
         this.interstitial.OnAdLoaded += this.HandleInterstitialLoaded;
@@ -220,8 +218,7 @@ public class AdsManager : MonoBehaviour
 
     public void RequestRewardBasedVideo()
     {
-        string adUnitId = videoId;
-        rewardBasedVideo.LoadAd(this.createAdRequest(), adUnitId); 
+        rewardBasedVideo.LoadAd(this.createAdRequest(), videoId); 
     }
 
     public void ShowInterstitial()

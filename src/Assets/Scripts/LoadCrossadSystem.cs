@@ -278,13 +278,9 @@ public class LoadCrossadSystem : MonoBehaviour {
 			//splash config type
 			string[] sources = lines[0].Split('-');
 			if(sources.Length == 3){
-				string splashSource1 = sources[0];
-				string splashSource2 = sources[1];
-				string splashSource3 = sources[2];
-				
-				string[] splash1ConfStr = splashSource1.Split('_');
-				string[] splash2ConfStr = splashSource2.Split('_');
-				string[] splash3ConfStr = splashSource3.Split('_');
+				string[] splash1ConfStr = sources[0].Split('_');
+				string[] splash2ConfStr = sources[1].Split('_');
+				string[] splash3ConfStr = sources[2].Split('_');
 
 				if(splash1ConfStr.Length == 2){
 					this.splashhinter = str2bool(splash1ConfStr[1]);
@@ -306,13 +302,9 @@ public class LoadCrossadSystem : MonoBehaviour {
 			//icon names
 			string[] iconnames = lines[1].Split('-');
 			if(iconnames.Length == 3){
-				string icon1 = iconnames[0];
-				string icon2 = iconnames[1];
-				string icon3 = iconnames[2];
-
-				this.referredAppIcon1 = icon1;
-				this.referredAppIcon2 = icon2;
-				this.referredAppIcon3 = icon3;
+				this.referredAppIcon1 = iconnames[0];
+				this.referredAppIcon2 = iconnames[1];
+				this.referredAppIcon3 = iconnames[2];
 			}else{
 				this.referredAppIcon1 = string.Empty;
 				this.referredAppIcon2 = string.Empty;
@@ -322,14 +314,9 @@ public class LoadCrossadSystem : MonoBehaviour {
 			//image names
 			string[] imagenames = lines[2].Split('-');
 			if(imagenames.Length == 4){
-				string inter = imagenames[0];
-				string img1 = imagenames[1];
-				string img2 = imagenames[2];
-				string img3 = imagenames[3];
-
-				this.sIcon1 = img1;
-				this.sIcon2 = img2;
-				this.sIcon3 = img3;
+				this.sIcon1 = imagenames[1];
+				this.sIcon2 = imagenames[2];
+				this.sIcon3 = imagenames[3];
 			}else{
 				this.sIcon1 = string.Empty;
 				this.sIcon2 = string.Empty;
@@ -340,14 +327,6 @@ public class LoadCrossadSystem : MonoBehaviour {
 
             if (sources2.Length == 2)
             {
-                string[] inter_banners = sources2[0].Split('-');
-
-                string[] banners = sources2[1].Split('-');
-
-                this.interstitials = new string[4];
-                this.banners = new string[4];
-                
-
                 interstitials = sources2[0].Split('-');
 
                 PlayerPrefs.SetInt("interstitial_Length", interstitials.Length);
