@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// Jobs 7 to 9, 11, 12, 17 and 18: ads, the rewarded card, the rate dialog, purchases, Facebook and sign-in.
+/// Ads, the rewarded card, the rate dialog, purchases, Facebook and sign-in.
 public class AdsTests
 {
     /// Preloaded by the splash's ad order (AdMob first for interstitials, Facebook first for banners).

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// Jobs 2 to 6: the cross-promotion on the splash, the exit dialog, the cross-promotion interstitial,
+/// The cross-promotion on the splash, the exit dialog, the cross-promotion interstitial,
 /// the promoted apps' links and the start button, with the server stand-in's promotion2.txt.
 public class CrossPromoTests
 {

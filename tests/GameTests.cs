@@ -5,7 +5,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// The jobs that need only the engine: store ids, coins, cards, saved settings, sounds, the button, rotation, camera.
+/// What needs only the engine: store ids, coins, cards, saved settings, sounds, the button, rotation, camera.
 public class GameTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// Job 1, the start, and job 10, scene navigation, through the example's scenes.
+/// The start and scene navigation, through the example's scenes.
 public class SceneTests
 {
     static string Active => SceneManager.GetActiveScene().name;
